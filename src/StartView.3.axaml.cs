@@ -26,7 +26,7 @@ namespace CallKlingel.App.Views
             BuildViewTree(XamlIlRuntimeHelpers.CreateRootServiceProviderV3(null), target);
         }
 
-        private partial class StartViewBuilder
+        internal partial class StartViewBuilder
         {
             public static object BuildView(global::System.IServiceProvider serviceProvider)
             {

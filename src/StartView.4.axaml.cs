@@ -11,12 +11,7 @@ namespace CallKlingel.App.Views
 {
     public partial class StartView : UserControl
     {
-        public StartView()
-        {
-            InitializeComponent();
-        }
-
-        private static class DeviceItemTemplate
+        internal static class DeviceItemTemplate
         {
             public static object BuildContent(IServiceProvider services)
             {
@@ -58,7 +53,7 @@ namespace CallKlingel.App.Views
                     FontWeight = FontWeight.SemiBold,
                     FontSize = 14.5
                 };
-                nameText.Bind(TextBlock.TextProperty, new Binding("PhoneDeviceName"));
+                nameText.Bind(TextBlock.TextProperty, new Binding("Name"));
                 textPanel.Children.Add(nameText);
 
                 // CharacterEllipsis only shortens the text when the star column constrains its
@@ -68,7 +63,7 @@ namespace CallKlingel.App.Views
                     TextTrimming = TextTrimming.CharacterEllipsis
                 };
                 idText.Classes.Add("mono");
-                idText.Bind(TextBlock.TextProperty, new Binding("PhoneDeviceId"));
+                idText.Bind(TextBlock.TextProperty, new Binding("Id"));
                 textPanel.Children.Add(idText);
                 grid.Children.Add(textPanel);
 

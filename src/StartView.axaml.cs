@@ -29,6 +29,14 @@ public partial class StartView : UserControl
         }
     }
 
+    /// <summary>
+    /// Fills a StartView from its compiled XAML.
+    /// </summary>
+    private static void BuildViewTree(System.IServiceProvider serviceProvider, StartView target)
+    {
+        Avalonia.Markup.Xaml.AvaloniaXamlLoader.Load(serviceProvider, target);
+    }
+
     [global::System.CodeDom.Compiler.GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.3.21.0")]
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public void InitializeComponent(bool loadXaml = true)
