@@ -25,7 +25,7 @@ public class App : Application
         if (ApplicationLifetime is IClassicDesktopStyleApplicationLifetime desktop)
         {
             desktop.MainWindow = Program.CreateMainWindow(
-                Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CallKlingel"),
+                Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "CallKlingel"),
                 Path.Combine(Path.GetTempPath(), "callklingel-stubs"),
                 TimeSpan.FromMilliseconds(700));
         }

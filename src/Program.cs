@@ -27,7 +27,7 @@ public static class Program
         var stubData = Path.Combine(AppContext.BaseDirectory, "stubs");
         var bluetooth = new StubBluetooth(Path.Combine(stubData, "phones.json"), Path.Combine(stubOutputFolder, "phone-inbox"), bluetoothDelay);
         var audio = new StubAudioDevices(Path.Combine(stubData, "audio-devices.json"), Path.Combine(stubOutputFolder, "playback"));
-        var recordings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "CallKlingel", "Aufnahmen");
+        var recordings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.DoNotVerify), "CallKlingel", "Aufnahmen");
         return new MainWindow(
             new StartViewModel(bluetooth),
             new ContactsViewModel(new ContactStore(Path.Combine(dataFolder, "contacts.json")), bluetooth),

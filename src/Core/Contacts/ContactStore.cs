@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Threading.Tasks;
 using CallKlingel.Core.Models;
@@ -11,7 +12,7 @@ namespace CallKlingel.Core.Contacts;
 /// </summary>
 public sealed class ContactStore(string filePath)
 {
-    private static readonly JsonSerializerOptions Options = new() { WriteIndented = true };
+    private static readonly JsonSerializerOptions Options = new() { WriteIndented = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
     public string FilePath { get; } = filePath;
 
