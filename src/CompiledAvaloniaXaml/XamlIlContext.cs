@@ -27,13 +27,11 @@ namespace CompiledAvaloniaXaml {
                 IRootObjectProvider, IAvaloniaXamlIlParentStackProvider, IProvideValueTarget
             {
                 private readonly IServiceProvider? _parentServices;
-                private readonly object[] _staticProviders;
                 private readonly List<object> _parents = new();
 
                 public Context(IServiceProvider? parentServices, object[] staticProviders, string baseUri)
                 {
                     _parentServices = parentServices;
-                    _staticProviders = staticProviders;
                     BaseUri = new Uri(baseUri);
                 }
 
@@ -74,11 +72,6 @@ namespace CompiledAvaloniaXaml {
                         return AvaloniaNameScope;
                     if (serviceType.IsInstanceOfType(this))
                         return this;
-                    foreach (var provider in _staticProviders)
-                    {
-                        if (serviceType.IsInstanceOfType(provider))
-                            return provider;
-                    }
                     return _parentServices?.GetService(serviceType);
                 }
             }
@@ -86,7 +79,8 @@ namespace CompiledAvaloniaXaml {
 
         private static class ServiceSingletons
         {
-            // The static provider every context of this file shares.
+            // The static provider every context of this file is handed; it serves nothing the context
+            // does not serve itself.
             public static readonly object Singleton = new();
         }
 
