@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
+using Avalonia;
 using Avalonia.Controls;
+using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
+using Avalonia.Input;
 using Avalonia.Media;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
@@ -28,6 +31,12 @@ public class MainWindowTests
             nav.SelectedIndex = i;
             Assert.IsType(views[i], page.Content);
         }
+        // A Ctrl+click on the current entry keeps its page.
+        var current = nav.ContainerFromIndex(2)!;
+        var point = current.TranslatePoint(new Point(20, 10), window)!.Value;
+        window.MouseDown(point, MouseButton.Left, RawInputModifiers.Control);
+        window.MouseUp(point, MouseButton.Left, RawInputModifiers.Control);
+        Assert.IsType<AudioSettingsView>(page.Content);
 
         var accent = Assert.IsAssignableFrom<ISolidColorBrush>(window.FindResource("AccentBrush"));
         Assert.Equal(Color.FromUInt32(4283207167u), accent.Color);

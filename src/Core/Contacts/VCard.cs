@@ -26,6 +26,8 @@ public static class VCard
             var property = line[..colon].Split(';')[0].ToUpperInvariant();
             property = property[(property.LastIndexOf('.') + 1)..];
             var value = line[(colon + 1)..].Trim();
+            if (IsQuotedPrintable(line[..colon]))
+                value = DecodeQuotedPrintable(value);
             switch (property)
             {
                 case "BEGIN":
@@ -66,7 +68,8 @@ public static class VCard
             .ToString();
     }
 
-    // A line that starts with a space or a tab continues the one before it.
+    // A line that starts with a space or a tab continues the one before it, and so does the line
+    // after a quoted-printable line that ends with "=" (a 2.1 soft line break).
     private static IEnumerable<string> Unfold(string text)
     {
         var current = new StringBuilder();
@@ -77,6 +80,12 @@ public static class VCard
                 current.Append(line, 1, line.Length - 1);
                 continue;
             }
+            if (current.Length > 0 && current[^1] == '=' && IsQuotedPrintable(current.ToString().Split(':')[0]))
+            {
+                current.Length--;
+                current.Append(line);
+                continue;
+            }
             if (current.Length > 0)
                 yield return current.ToString();
             current.Clear().Append(line);
@@ -84,6 +93,14 @@ public static class VCard
         if (current.Length > 0)
             yield return current.ToString();
     }
+
+    // Phones send the 2.1 form's non-ASCII names as UTF-8 bytes in quoted-printable (=C3=BC for ü).
+    private static bool IsQuotedPrintable(string propertyAndParameters)
+        => propertyAndParameters.Contains("QUOTED-PRINTABLE", StringComparison.OrdinalIgnoreCase);
+
+    // =XX is a byte as %XX is in a URI, and a literal % must not read as one.
+    private static string DecodeQuotedPrintable(string value)
+        => Uri.UnescapeDataString(value.Replace("%", "%25").Replace('=', '%'));
 
     private static string Unescape(string value)
         => value.Replace("\\n", " ", StringComparison.OrdinalIgnoreCase).Replace("\\,", ",").Replace("\\;", ";").Replace("\\\\", "\\").Trim();
