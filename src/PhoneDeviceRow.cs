@@ -6,9 +6,9 @@ using CallKlingel.Core.Models;
 namespace CallKlingel.App.Views;
 
 /// <summary>
-/// The row both device lists of StartView use: a paired phone gets StartViewBuilder's row, a phone
-/// found by the search DeviceItemTemplate's row with "Koppeln". It is no UserControl, so the rows'
-/// ancestor lookups reach StartView.
+/// The row both device lists of StartView use: a paired phone gets PairedDeviceTemplate's row, a
+/// phone found by the search DeviceItemTemplate's row with "Koppeln". It is no UserControl, so the
+/// rows' ancestor lookups reach StartView.
 /// </summary>
 public class PhoneDeviceRow : Decorator
 {
@@ -18,7 +18,7 @@ public class PhoneDeviceRow : Decorator
         var services = XamlIlRuntimeHelpers.CreateRootServiceProviderV3(null);
         Child = DataContext switch
         {
-            PhoneDevice { IsPaired: true } => (Control)StartView.StartViewBuilder.BuildView(services),
+            PhoneDevice { IsPaired: true } => (Control)StartView.PairedDeviceTemplate.BuildContent(services),
             PhoneDevice => (Control)StartView.DeviceItemTemplate.BuildContent(services),
             _ => null
         };

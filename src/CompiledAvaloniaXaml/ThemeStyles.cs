@@ -47,7 +47,7 @@ namespace CompiledAvaloniaXaml {
             resources.EnsureCapacity(resources.Count + 38);
             // A merged dictionary is attached before the local keys. A key defined both here and
             // in the merged dictionary resolves to the local entry.
-            resources.MergedDictionaries.Add(ann(XamlIlRuntimeHelpers.CreateRootServiceProviderV3(context)));
+            resources.MergedDictionaries.Add(IconGeometries(XamlIlRuntimeHelpers.CreateRootServiceProviderV3(context)));
             IDictionary<object, object> values = resources;
             values.Add("BgDeep", Color.FromUInt32(4278914580u));
             values.Add("BgBase", Color.FromUInt32(4279112217u));

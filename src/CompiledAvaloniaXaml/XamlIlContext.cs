@@ -121,7 +121,7 @@ namespace CompiledAvaloniaXaml {
         /// <summary>
         /// The merged dictionary with the icon geometries: plain stroke shapes on a 24 by 24 grid.
         /// </summary>
-        private static ResourceDictionary ann(IServiceProvider services)
+        private static ResourceDictionary IconGeometries(IServiceProvider services)
         {
             return new ResourceDictionary
             {

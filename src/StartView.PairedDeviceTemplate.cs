@@ -13,7 +13,7 @@ namespace CallKlingel.App.Views
     public partial class StartView : global::Avalonia.Controls.UserControl
     {
         private static global::System.Action<object> s_compiledXaml;
-        private static void PopulateTestFunction(StartView target)
+        private static void Populate(StartView target)
         {
             // A delegate stored in s_compiledXaml takes precedence; only while it is null is the
             // tree built with a fresh root service provider.
@@ -26,9 +26,9 @@ namespace CallKlingel.App.Views
             BuildViewTree(XamlIlRuntimeHelpers.CreateRootServiceProviderV3(null), target);
         }
 
-        internal partial class StartViewBuilder
+        internal partial class PairedDeviceTemplate
         {
-            public static object BuildView(global::System.IServiceProvider serviceProvider)
+            public static object BuildContent(global::System.IServiceProvider serviceProvider)
             {
                 // The icon and status columns size to their content; the text column takes
                 // whatever width remains.
