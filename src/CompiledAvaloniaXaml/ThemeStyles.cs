@@ -49,23 +49,23 @@ namespace CompiledAvaloniaXaml {
             // in the merged dictionary resolves to the local entry.
             resources.MergedDictionaries.Add(IconGeometries(XamlIlRuntimeHelpers.CreateRootServiceProviderV3(context)));
             IDictionary<object, object> values = resources;
-            values.Add("BgDeep", Color.FromUInt32(4278914580u));
-            values.Add("BgBase", Color.FromUInt32(4279112217u));
-            values.Add("BgPanel", Color.FromUInt32(4279507234u));
-            values.Add("BgCard", Color.FromUInt32(4279704614u));
-            values.Add("BgRaised", Color.FromUInt32(4280165423u));
-            values.Add("AccentBlue", Color.FromUInt32(4283207167u));
-            values.Add("AccentBlueDeep", Color.FromUInt32(4280640491u));
-            values.Add("AccentGlow", Color.FromUInt32(4279970890u));
-            values.Add("PositiveGreen", Color.FromUInt32(4281257073u));
-            values.Add("PositiveDeep", Color.FromUInt32(4280196694u));
-            values.Add("NegativeRed", Color.FromUInt32(4294001994u));
-            values.Add("NegativeDeep", Color.FromUInt32(4291177264u));
-            values.Add("WarnAmber", Color.FromUInt32(4294288676u));
-            values.Add("TextPrimary", Color.FromUInt32(4293520883u));
-            values.Add("TextSecondary", Color.FromUInt32(4289179839u));
-            values.Add("TextMuted", Color.FromUInt32(4286087567u));
-            values.Add("StrokeSoft", Color.FromUInt32(4280560439u));
+            values.Add("BgDeep", Color.FromUInt32(0xFF0B0E14));
+            values.Add("BgBase", Color.FromUInt32(0xFF0E1219));
+            values.Add("BgPanel", Color.FromUInt32(0xFF141922));
+            values.Add("BgCard", Color.FromUInt32(0xFF171C26));
+            values.Add("BgRaised", Color.FromUInt32(0xFF1E242F));
+            values.Add("AccentBlue", Color.FromUInt32(0xFF4C8DFF));
+            values.Add("AccentBlueDeep", Color.FromUInt32(0xFF2563EB));
+            values.Add("AccentGlow", Color.FromUInt32(0xFF1B2C4A));
+            values.Add("PositiveGreen", Color.FromUInt32(0xFF2ECC71));
+            values.Add("PositiveDeep", Color.FromUInt32(0xFF1E9E56));
+            values.Add("NegativeRed", Color.FromUInt32(0xFFF1454A));
+            values.Add("NegativeDeep", Color.FromUInt32(0xFFC62B30));
+            values.Add("WarnAmber", Color.FromUInt32(0xFFF5A524));
+            values.Add("TextPrimary", Color.FromUInt32(0xFFE9EDF3));
+            values.Add("TextSecondary", Color.FromUInt32(0xFFA7B0BF));
+            values.Add("TextMuted", Color.FromUInt32(0xFF78818F));
+            values.Add("StrokeSoft", Color.FromUInt32(0xFF242B37));
             // Brushes are registered as deferred entries, so each one is built by its
             // XamlClosure_2 factory only on its first lookup. The brush keys do not mirror the
             // colour keys one-to-one: AccentBrush, TextBrush and MutedBrush are named differently
@@ -216,7 +216,7 @@ namespace CompiledAvaloniaXaml {
             style.Selector = Selectors.Class(Selectors.OfType(default(Selector), typeof(TextBlock)), "mono");
             // The family string is a fallback list, and the first installed face is used. BaseUri
             // lets the string resolve against this file's location.
-            style.Add(new Setter(TextBlock.FontFamilyProperty, new FontFamily(((IUriContext)context).BaseUri, "Consolas, Menlo, monospace")));
+            style.Add(new Setter(TextBlock.FontFamilyProperty, new FontFamily(context.BaseUri, "Consolas, Menlo, monospace")));
             // The mono class sets no line height, so it uses the font's natural spacing.
             style.Add(new Setter(TextBlock.FontSizeProperty, 11.0));
             setter = new Setter();
@@ -331,8 +331,8 @@ namespace CompiledAvaloniaXaml {
             context.ProvideTargetProperty = null;
             context.PopParent();
             style.Add(setter);
-            // 4294967295u is opaque white text on the accent background.
-            style.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4294967295u)));
+            // White text on the accent background.
+            style.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(Colors.White)));
             style.Add(new Setter(TemplatedControl.PaddingProperty, new Thickness(18.0, 11.0, 18.0, 11.0)));
             // A 44 minimum height is shared by the primary, ghost, nav, TextBox and ComboBox
             // styles, so controls in one row line up. Keep them equal when editing.
@@ -351,10 +351,9 @@ namespace CompiledAvaloniaXaml {
             // template's ContentPresenter, so it is not covered by this transition.
             BrushTransition brushTransition = new BrushTransition();
             brushTransition.Property = TemplatedControl.BackgroundProperty;
-            // 1,500,000 ticks is 150 ms, because one tick is 100 ns. The round-button transform
-            // transition uses the same duration, so change both together to keep the motion
-            // consistent.
-            brushTransition.Duration = TimeSpan.FromTicks(1500000L);
+            // The round-button transform transition uses the same duration, so change both
+            // together to keep the motion consistent.
+            brushTransition.Duration = TimeSpan.FromMilliseconds(150);
             transitions.Add(brushTransition);
             setter.Value = transitions;
             style.Add(setter);
@@ -459,7 +458,7 @@ namespace CompiledAvaloniaXaml {
             setter.Property = Visual.RenderTransformProperty;
             // A scale(1) baseline is needed so the TransformOperationsTransition has a start value
             // to interpolate from. Without it the press would jump to 0.94 instead of animating.
-            setter.Value = (ITransform)new TransformConverter().ConvertFrom((System.ComponentModel.ITypeDescriptorContext)context, CultureInfo.InvariantCulture, "scale(1)");
+            setter.Value = new TransformConverter().ConvertFrom(context, CultureInfo.InvariantCulture, "scale(1)");
             context.PopParent();
             style.Add(setter);
             setter = new Setter();
@@ -467,7 +466,7 @@ namespace CompiledAvaloniaXaml {
             transitions = new Transitions();
             TransformOperationsTransition transformTransition = new TransformOperationsTransition();
             transformTransition.Property = Visual.RenderTransformProperty;
-            transformTransition.Duration = TimeSpan.FromTicks(1500000L);
+            transformTransition.Duration = TimeSpan.FromMilliseconds(150);
             transitions.Add(transformTransition);
             setter.Value = transitions;
             style.Add(setter);
@@ -484,7 +483,7 @@ namespace CompiledAvaloniaXaml {
             // The button scales to 94% while pressed. For a 64-wide button that is about 60.2 px
             // drawn, but the layout size stays at 64. This also applies to .round.small, because
             // that style changes no transform.
-            setter.Value = (ITransform)new TransformConverter().ConvertFrom((System.ComponentModel.ITypeDescriptorContext)context, CultureInfo.InvariantCulture, "scale(0.94)");
+            setter.Value = new TransformConverter().ConvertFrom(context, CultureInfo.InvariantCulture, "scale(0.94)");
             context.PopParent();
             style.Add(setter);
             context.PopParent();
@@ -620,10 +619,9 @@ namespace CompiledAvaloniaXaml {
             style.Selector = Selectors.Class(Selectors.OfType(default(Selector), typeof(Button)), "chrome");
             style.Add(new Setter(Layoutable.WidthProperty, 46.0));
             style.Add(new Setter(Layoutable.HeightProperty, 38.0));
-            // 16777215u has a zero alpha byte, so the brush is fully transparent. A transparent
-            // brush still takes pointer hits, unlike a null background, so the whole 46×38 area
-            // reacts to hover and clicks.
-            style.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(16777215u)));
+            // A transparent brush still takes pointer hits, unlike a null background, so the whole
+            // 46×38 area reacts to hover and clicks.
+            style.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent)));
             style.Add(new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(0.0, 0.0, 0.0, 0.0)));
             style.Add(new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(0.0, 0.0, 0.0, 0.0)));
             style.Add(new Setter(TemplatedControl.PaddingProperty, new Thickness(0.0, 0.0, 0.0, 0.0)));
@@ -683,7 +681,7 @@ namespace CompiledAvaloniaXaml {
             style.Add(new Setter(Shape.StrokeJoinProperty, PenLineJoin.Round));
             // The fill is transparent, so icons are drawn only by their stroke. A path meant to be
             // filled needs its own Fill.
-            style.Add(new Setter(Shape.FillProperty, new ImmutableSolidColorBrush(16777215u)));
+            style.Add(new Setter(Shape.FillProperty, new ImmutableSolidColorBrush(Colors.Transparent)));
             // Uniform stretch scales the path geometry to fit the 20×20 box, so the icon's source
             // coordinates do not set its size.
             style.Add(new Setter(Shape.StretchProperty, Stretch.Uniform));
@@ -711,9 +709,9 @@ namespace CompiledAvaloniaXaml {
             // Path.icon.onDark
             style = new Style();
             style.Selector = Selectors.Class(Selectors.Class(Selectors.OfType(default(Selector), typeof(Path)), "icon"), "onDark");
-            // 4294967295u is opaque white. The accent and positive styles come later, so on a path
-            // carrying both onDark and one of them, the later colour wins.
-            style.Add(new Setter(Shape.StrokeProperty, new ImmutableSolidColorBrush(4294967295u)));
+            // The accent and positive styles come later, so on a path carrying both onDark and one
+            // of them, the later colour wins.
+            style.Add(new Setter(Shape.StrokeProperty, new ImmutableSolidColorBrush(Colors.White)));
             styles.Add(style);
 
             // Path.icon.accent
